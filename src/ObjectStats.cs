@@ -1,6 +1,11 @@
 using UnityEngine;
 
 /// <summary>
+/// Which of the player's defences a hazard's damage goes through.
+/// </summary>
+public enum DamageType { Physical, Magical }
+
+/// <summary>
 /// Hazard or enemy that damages and knocks back any object tagged "Player" on every physics step it
 /// stays in contact, so damage and force repeat while touching.
 /// </summary>

@@ -3,6 +3,11 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
+/// The buff a PowerUp gives when the player touches it.
+/// </summary>
+public enum PowerUps { DeathImmunity, MetallicShield, EnergyShield, HealthOrb, EnergyOrb }
+
+/// <summary>
 /// Pickup that applies one buff when the player touches it. Timed buffs run as coroutines on this
 /// object, so it is only hidden until the buff ends.
 /// </summary>

@@ -1,6 +1,11 @@
 using UnityEngine;
 
 /// <summary>
+/// Picks which hits a Shield counts: physical, magical, or any deadly object.
+/// </summary>
+public enum ShieldType { Metallic, Energy, DeathImmune }
+
+/// <summary>
 /// Child of the player that takes three matching hits or lasts duration seconds, then clears its
 /// immunity flags.
 /// </summary>
