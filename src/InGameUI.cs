@@ -143,9 +143,8 @@ public class InGameUI : MonoBehaviour
                 timerImg.fillAmount = timer / 3f;
             }
 
-            // Exactly zero never reaches this branch; in practice the countdown overshoots below
-            // zero before resuming.
-            if (timer < 0 && timerBool)
+            // Resumes once the countdown reaches zero.
+            if (timer <= 0 && timerBool)
             {
                 Time.timeScale = 1;
                 anim.SetBool("OnUI", true);

@@ -217,7 +217,7 @@ public class PlayerControl : MonoBehaviour
     float t1 = 1f;
     void SpeedUp()
     {
-        // Exactly 25 energy neither dashes nor logs.
+        // Below 25 energy the dash is refused and logged; from 25 on it dashes.
         if (input.speedUp && stats.Energy < 25)
         {
             Debug.Log("No Enough Energy");
@@ -225,7 +225,7 @@ public class PlayerControl : MonoBehaviour
 
         if (speedUpImg == null)
         {
-            if (input.speedUp && stats.Energy > 25)
+            if (input.speedUp && stats.Energy >= 25)
             {
                 Debug.Log("Pressed SpeedUp");
                 anim.SetBool("Dash", true);
@@ -258,7 +258,7 @@ public class PlayerControl : MonoBehaviour
         {
             // With an image set, it acts as a one-second cooldown: no new dash while it shows, and
             // it fills down from 1 to 0.
-            if (speedUpImg.enabled == false && input.speedUp && stats.Energy > 25)
+            if (speedUpImg.enabled == false && input.speedUp && stats.Energy >= 25)
             {
                 Debug.Log("Pressed SpeedUp");
                 anim.SetBool("Dash", true);
