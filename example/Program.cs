@@ -27,7 +27,7 @@ public static class Program
         string line;
         while ((line = Console.ReadLine()) != null)
         {
-            var words = line.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+            var words = line.Split(new[] { ' ', '\t', '\r' }, StringSplitOptions.RemoveEmptyEntries);
             if (words.Length == 0)
             {
                 continue;

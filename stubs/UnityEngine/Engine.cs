@@ -438,7 +438,7 @@ namespace UnityEngine
             {
                 foreach (var f in t.GetFields(Members))
                 {
-                    if ((f.Attributes & FieldAttributes.NotSerialized) == 0)
+                    if (!f.IsDefined(typeof(NonSerializedAttribute), false))
                     {
                         f.SetValue(to, CopyValue(f.GetValue(from), map));
                     }
