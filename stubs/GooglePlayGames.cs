@@ -36,10 +36,6 @@ namespace GooglePlayGames
 
         public static PlayGamesPlatform Activate()
         {
-            if (Instance == null)
-            {
-                Instance = new PlayGamesPlatform();
-            }
             Social.Active = Instance;
             return Instance;
         }

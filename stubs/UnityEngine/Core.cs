@@ -80,8 +80,7 @@ namespace UnityEngine
 
         public static void DontDestroyOnLoad(Object target)
         {
-            var component = target as Component;
-            (component != null ? component.gameObject : (GameObject)target).persistent = true;
+            ((GameObject)target).persistent = true;
         }
 
         public static T FindObjectOfType<T>() where T : Object

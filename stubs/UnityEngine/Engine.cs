@@ -359,13 +359,6 @@ namespace UnityEngine
             {
                 return;
             }
-            var component = obj as Component;
-            if (component != null)
-            {
-                component.destroyed = true;
-                component.gameObject.components.Remove(component);
-                return;
-            }
             var go = (GameObject)obj;
             foreach (var g in go.Subtree(true).ToArray())
             {
