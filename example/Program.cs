@@ -1,28 +1,39 @@
 // The start of the game on this machine: it does the engine's part. It registers the scenes built
-// in code, loads the splash (build index 0), then reads one command a line from standard input and
-// runs frames of 0.02 s simulated time through the stand-ins of stubs/. After each command it prints
-// what the screen would show.
+// in code, loads the splash (build index 0) or the build index given and runs its first frame, then
+// reads one command a line from standard input and runs frames of 0.02 s simulated time through the
+// stand-ins of stubs/. After each command it prints what the screen would show.
 using System;
 using System.Globalization;
 using System.Linq;
 using System.Threading;
 using CnControls;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Object = UnityEngine.Object;
 
 public static class Program
 {
     const float FrameTime = 0.02f;
-    const string Usage = "usage: wait S | W A S D Space Escape Q E R T [S] | touch Jump|Slowdown|Dropdown|SpeedUp|PowerUpButton [S]"
-        + " | play | credits | next | previous | mutemusic | mutesfx | pause | retry | menu";
+    const string Usage = "usage: example [touch] [BUILD_INDEX], then one command a line: wait S | W A S D Space Escape Q E R T [S]"
+        + " | touch Jump|Slowdown|Dropdown|SpeedUp|PowerUpButton [S] | play | credits | next | previous | mutemusic | mutesfx | pause | retry | menu";
     static readonly string[] Buttons = { "Jump", "Slowdown", "Dropdown", "SpeedUp", "PowerUpButton" };
 
-    public static void Main()
+    public static int Main(string[] args)
     {
         Thread.CurrentThread.CurrentCulture = CultureInfo.InvariantCulture;
-        Scenes.Register();
-        Engine.Load(0);
+        int start = 0;
+        Scenes.Register(args.Contains("touch") ? InputControl.InputCn.Touch : InputControl.InputCn.Keyboard);
+        foreach (var arg in args.Where(arg => arg != "touch"))
+        {
+            if (!int.TryParse(arg, NumberStyles.None, CultureInfo.InvariantCulture, out start) || start >= SceneManager.sceneCountInBuildSettings)
+            {
+                Console.WriteLine(Usage);
+                return 1;
+            }
+        }
+        Engine.Load(start);
+        Engine.Step(FrameTime);
         Show();
         string line;
         while ((line = Console.ReadLine()) != null)
@@ -41,6 +52,7 @@ public static class Program
                 Console.WriteLine(Usage);
             }
         }
+        return 0;
     }
 
     static bool Command(string[] words)
@@ -135,6 +147,13 @@ public static class Program
         {
             var stats = player.GetComponent<PlayerStats>();
             Console.WriteLine(string.Format("  player at {0}, Health {1:0.#}, Energy {2:0.#}", player.transform.position, stats.Health, stats.Energy));
+        }
+        var character = Object.FindObjectOfType<AnimationInput>();
+        if (character != null)
+        {
+            var dashes = new[] { character.dashFX1, character.dashFX2 }.Where(fx => fx.activeSelf).Select(fx => fx.name).ToArray();
+            Console.WriteLine(string.Format("  character at {0}, velocity x {1:0.#}, dash effects: {2}", character.transform.position,
+                character.GetComponent<Rigidbody2D>().velocity.x, dashes.Length == 0 ? "none" : string.Join(" ", dashes)));
         }
     }
 }

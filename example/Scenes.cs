@@ -1,6 +1,6 @@
 // The game's scenes, built in code from the project's own components with their inspector values
-// set, the way the engine would load them: build index 0 splash, 1 main menu, 2 play. Sprites are
-// blank placeholders and clips are silent.
+// set, the way the engine would load them: build index 0 splash, 1 main menu, 2 play, 3 the
+// animation test character. Sprites are blank placeholders and clips are silent.
 using Cinemachine;
 using UnityEngine;
 using UnityEngine.Audio;
@@ -10,12 +10,16 @@ using UnityEngine.UI;
 public static class Scenes
 {
     public const int GroundLayer = 9, ObstacleLayer = 10;
+    static InputControl.InputCn playerInput;
 
-    public static void Register()
+    // A phone build sets the run's player to Touch; on a desktop it reads the keyboard.
+    public static void Register(InputControl.InputCn input = InputControl.InputCn.Keyboard)
     {
+        playerInput = input;
         Engine.AddScene(0, Splash);
         Engine.AddScene(1, Menu);
         Engine.AddScene(2, Play);
+        Engine.AddScene(3, AnimationTest);
     }
 
     static void Splash()
@@ -76,6 +80,24 @@ public static class Scenes
         quickPlay.minuteLimit = 60f;
     }
 
+    static void AnimationTest()
+    {
+        var ground = Make("Ground");
+        ground.layer = GroundLayer;
+        Box(ground, 100f, 1f, false);
+        var character = Make("Character", null, 0f, 1f);
+        character.AddComponent<Rigidbody2D>();
+        Box(character, 1f, 1f, false);
+        character.AddComponent<Animator>();
+        var input = character.AddComponent<AnimationInput>();
+        input.dashFX1 = Make("DashFX1", character.transform);
+        input.dashFX2 = Make("DashFX2", character.transform);
+        input.groundPointA = Make("GroundPointA", character.transform, -0.4f, -0.55f).transform;
+        input.groundPointB = Make("GroundPointB", character.transform, 0.4f, -0.5f).transform;
+        input.groundLayer = 1 << GroundLayer;
+        input.jumpTime = 0.2f;
+    }
+
     static GameObject Player()
     {
         var player = Make("Player", null, 0f, 0.5f);
@@ -105,7 +127,7 @@ public static class Scenes
         control.dashFX1 = Make("DashFX", player.transform);
         control.dustParticle = Make("Dust", player.transform);
         control.hit = Effect("Hit", 0.3f);
-        player.AddComponent<InputControl>().input = InputControl.InputCn.Keyboard;
+        player.AddComponent<InputControl>().input = playerInput;
         return player;
     }
 

@@ -154,13 +154,23 @@ public class JobTests : GameTest
         Run(0.02f);
         Assert.True(input.jumpUp && !input.jumpHold && !input.slowdown);
 
-        input.input = InputControl.InputCn.Touch;
+        Scenes.Register(InputControl.InputCn.Touch);
+        Load(2);
+        Run(3.1f);
+        input = Player.GetComponent<InputControl>();
+        foreach (var key in keys)
+        {
+            Input.Press(key);
+        }
         foreach (var button in new[] { "Jump", "Slowdown", "Dropdown", "SpeedUp" })
         {
             CnInputManager.Press(button);
         }
         Run(0.02f);
         Assert.True(input.jumpDown && input.jumpHold && input.slowdown && input.dropDown && input.speedUp);
+        CnInputManager.Release("Slowdown");
+        Run(0.02f);
+        Assert.False(input.slowdown || input.jumpDown);
     }
 
     [Fact]
@@ -230,13 +240,13 @@ public class JobTests : GameTest
     [Fact]
     public void ObjectPoolHandsOutFreeCopiesAndGrows()
     {
-        Engine.AddScene(3, () =>
+        Engine.AddScene(4, () =>
         {
             var scenePool = new GameObject("Pool").AddComponent<ObjectPool>();
             scenePool.pObjects = Engine.Prefab("Coin");
             scenePool.poolAmt = 2;
         });
-        Load(3);
+        Load(4);
         var pool = Find<ObjectPool>();
         var first = pool.PooledObject();
         Assert.False(first.activeSelf);
@@ -467,26 +477,6 @@ public class JobTests : GameTest
     [Fact]
     public void AnimationTestCharacterFollowsItsKeys()
     {
-        Engine.AddScene(3, () =>
-        {
-            var ground = new GameObject("Ground");
-            ground.AddComponent<BoxCollider2D>().size = new Vector2(100f, 1f);
-            var hero = new GameObject("Hero");
-            hero.transform.position = new Vector3(0f, 1f, 0f);
-            hero.AddComponent<Rigidbody2D>();
-            hero.AddComponent<BoxCollider2D>();
-            hero.AddComponent<Animator>();
-            var character = hero.AddComponent<AnimationInput>();
-            character.dashFX1 = new GameObject("Dash1");
-            character.dashFX2 = new GameObject("Dash2");
-            character.groundPointA = new GameObject("A").transform;
-            character.groundPointB = new GameObject("B").transform;
-            character.groundPointA.parent = character.groundPointB.parent = hero.transform;
-            character.groundPointA.localPosition = new Vector3(-0.4f, -0.55f, 0f);
-            character.groundPointB.localPosition = new Vector3(0.4f, -0.5f, 0f);
-            character.groundLayer = 1;
-            character.jumpTime = 0.2f;
-        });
         Load(3);
         var input = Find<AnimationInput>();
         var rb = input.GetComponent<Rigidbody2D>();

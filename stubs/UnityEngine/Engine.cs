@@ -27,7 +27,7 @@ namespace UnityEngine
         internal static readonly List<KeyValuePair<Object, float>> destroyQueue = new List<KeyValuePair<Object, float>>();
         internal static AsyncOperation loading;
         internal static int pendingScene = -1;
-        static readonly Dictionary<int, Action> builders = new Dictionary<int, Action>();
+        internal static readonly Dictionary<int, Action> builders = new Dictionary<int, Action>();
         static readonly Dictionary<string, MethodInfo> messages = new Dictionary<string, MethodInfo>();
         static bool building;
         static int frame;
@@ -492,6 +492,11 @@ namespace UnityEngine.SceneManagement
     /// </summary>
     public static class SceneManager
     {
+        public static int sceneCountInBuildSettings
+        {
+            get { return Engine.builders.Count; }
+        }
+
         public static void LoadScene(int sceneBuildIndex)
         {
             Engine.pendingScene = sceneBuildIndex;
