@@ -24,8 +24,7 @@ public class AdsIntegration : MonoBehaviour
 
     void Start()
     {
-        // With no network at start, nothing gets initialized, and Update then reaches UpdateAds
-        // with a null interstitial once the network is back.
+        // With no network at start, Update initializes the ads once the network is back.
         if (Application.internetReachability != NetworkReachability.NotReachable)
         {
             InitializeAd();
@@ -36,6 +35,10 @@ public class AdsIntegration : MonoBehaviour
     {
         if (Application.internetReachability != NetworkReachability.NotReachable)
         {
+            if (interstitial == null)
+            {
+                InitializeAd();
+            }
             UpdateAds();
         }
     }
@@ -79,7 +82,8 @@ public class AdsIntegration : MonoBehaviour
             Advertisement.Show(placementId, options);
         }
 
-        if (retries == 10 && activate == true)
+        // The interstitial waits until it has loaded; showing it before would leave time stopped.
+        if (retries >= 10 && activate == true && interstitial.IsLoaded())
         {
             Time.timeScale = 0;
             FindObjectOfType<AudioManager>().MusicMute();
@@ -104,8 +108,9 @@ public class AdsIntegration : MonoBehaviour
                 Time.timeScale = 1;
                 FindObjectOfType<AudioManager>().MusicMute();
                 break;
-            // On failure time stays at 0 and music stays muted.
             case ShowResult.Failed:
+                Time.timeScale = 1;
+                FindObjectOfType<AudioManager>().MusicMute();
                 break;
         }
     }

@@ -15,6 +15,7 @@ public class AnimationInput : MonoBehaviour
     private float jumpTimeCounter;
 
     private bool isJumping;
+    private bool jumpPressed;
     private int initJump;
     public int dJumps = 1;
 
@@ -92,6 +93,10 @@ public class AnimationInput : MonoBehaviour
         if (Input.GetKeyDown(KeyCode.T)) {
             anim.SetTrigger("Idle2");
         }
+        // Kept for the next physics step, which may not come in the frame of the press.
+        if (Input.GetKeyDown(KeyCode.Space)) {
+            jumpPressed = true;
+        }
     }
 
     void Movement() {
@@ -103,12 +108,13 @@ public class AnimationInput : MonoBehaviour
     void Jump(){
 
         // Each press spends one jump. The count never drops below zero.
-        if (Input.GetKeyDown(KeyCode.Space) && dJumps != 0 ){
+        if (jumpPressed && dJumps != 0 ){
             isJumping = true;
             jumpTimeCounter = jumpTime;
             rb.velocity = new Vector2(rb.velocity.x, jumpForce);
             dJumps -= 1;
         }
+        jumpPressed = false;
         anim.SetInteger("DoubleJump", dJumps);
         // Holding Space keeps upward velocity at jumpForce for up to jumpTime seconds; releasing
         // or running out stops the boost.
@@ -122,7 +128,7 @@ public class AnimationInput : MonoBehaviour
             }
         }
 
-        if (Input.GetKeyUp(KeyCode.Space))
+        if (!Input.GetKey(KeyCode.Space))
         {
             isJumping = false;
         }

@@ -54,8 +54,8 @@ public class MusicPlayer : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // The next track is chosen when playback reaches the end of the clip.
-        if (Mathf.Approximately(source.time, source.clip.length))
+        // The next track is chosen when playback stops at the end of the clip.
+        if (!source.isPlaying)
         {
             Next();
             if (callUI)

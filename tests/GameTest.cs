@@ -23,6 +23,7 @@ public abstract class GameTest
         PlayerPrefs.DeleteAll();
         GameManager.gameOver = false;
         AdsIntegration.retries = 0;
+        Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
         UnityEngine.Random.InitState(1);
         System.Console.SetOut(log);
     }

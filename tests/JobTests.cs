@@ -69,7 +69,8 @@ public class JobTests : GameTest
         var source = music.GetComponent<AudioSource>();
         int track = System.Array.FindIndex(music.sounds, s => s.clip == source.clip);
         Assert.True(source.isPlaying);
-        Run(source.clip.length + 0.04f);
+        // Frames of 0.035 s don't land on the clip's end.
+        Engine.Run(source.clip.length + 0.07f, 0.035f);
         Assert.Same(music.sounds[(track + 1) % 3].clip, source.clip);
 
         Load(2);
@@ -494,8 +495,16 @@ public class JobTests : GameTest
         Assert.InRange(rb.velocity.y, 6.5f, 7f);
         Run(0.1f);
         Press(KeyCode.Space);
+        Run(0.02f);
         Assert.Equal(0, input.dJumps);
         Run(2f);
         Assert.Equal(1, input.dJumps);
+
+        // A press in a frame with no physics step still jumps at the next one.
+        Input.Press(KeyCode.Space);
+        Engine.Step(0.01f);
+        Input.Release(KeyCode.Space);
+        Engine.Step(0.01f);
+        Assert.InRange(rb.velocity.y, 6.5f, 7f);
     }
 }

@@ -236,15 +236,27 @@ public class RuleTests : GameTest
     }
 
     [Fact]
-    public void AFailedAdKeepsTimeStopped()
+    public void AdsWaitForTheNetworkAndAnyResultRestartsTime()
     {
+        Application.internetReachability = NetworkReachability.NotReachable;
+        AdsIntegration.retries = 5;
         Load(2);
+        Run(0.1f);
+        Assert.DoesNotContain("Ad shown", log.ToString());
+        Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+        Run(0.02f);
+        Assert.Contains("Ad shown: video", log.ToString());
+
         var ads = Find<AdsIntegration>();
-        Time.timeScale = 0f;
-        ads.HandleShowResult(ShowResult.Failed);
-        Assert.Equal(0f, Time.timeScale);
-        ads.HandleShowResult(ShowResult.Skipped);
-        Assert.Equal(1f, Time.timeScale);
+        var audio = Find<AudioManager>();
+        foreach (var result in new[] { ShowResult.Failed, ShowResult.Skipped })
+        {
+            Time.timeScale = 0f;
+            audio.MusicMute();
+            ads.HandleShowResult(result);
+            Assert.Equal(1f, Time.timeScale);
+            Assert.False(audio.muteMusic);
+        }
     }
 
     [Fact]

@@ -1,7 +1,7 @@
 // Stand-in for the engine's Animator, rendering, audio and UI components. Nothing is drawn or heard:
 // each holds what the scripts set so the host can read it. The Animator runs no controller; the
-// host sets the name of its current state. An AudioSource's time runs while it plays and stops at
-// the clip's end unless it loops.
+// host sets the name of its current state. An AudioSource's time runs while it plays; at the
+// clip's end it goes back to 0 and, unless the clip loops, the source stops.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -155,7 +155,7 @@ namespace UnityEngine
             time += seconds;
             if (time >= clip.length)
             {
-                time = loop ? time - clip.length : clip.length;
+                time = loop ? time - clip.length : 0f;
                 isPlaying = loop;
             }
         }
