@@ -48,19 +48,19 @@ public class GameManager : MonoBehaviour
         gameOver = true;
     }
 
-    public void Retry(InGameUI paused)
+    public void Retry(InGameUI inGameUI)
     {
-        StartCoroutine(RetryDelay(paused));
+        StartCoroutine(RetryDelay(inGameUI));
         // Every retry feeds the ad counter that triggers at 5 and 10.
         AdsIntegration.retries++;
     }
 
-    public void MainMenu(InGameUI paused)
+    public void MainMenu(InGameUI inGameUI)
     {
-        StartCoroutine(MainMenuDelay(paused));
+        StartCoroutine(MainMenuDelay(inGameUI));
     }
 
-    IEnumerator RetryDelay(InGameUI paused)
+    IEnumerator RetryDelay(InGameUI inGameUI)
     {
         fadeOut.SetActive(true);
         // Realtime wait, so the fade still finishes when time is paused.
@@ -68,21 +68,21 @@ public class GameManager : MonoBehaviour
         SceneManager.LoadScene(retryIndex);
         // Runs after LoadScene is requested, while the old scene's UI is still around, so the
         // pause flag is cleared and time reset before the new scene plays.
-        if (paused.paused)
+        if (inGameUI.paused)
         {
-            paused.PausedButton();
+            inGameUI.PausedButton();
             Time.timeScale = 1f;
         }
     }
 
-    public IEnumerator MainMenuDelay(InGameUI paused)
+    public IEnumerator MainMenuDelay(InGameUI inGameUI)
     {
         fadeOut.SetActive(true);
         yield return new WaitForSecondsRealtime(1f);
         SceneManager.LoadScene(mainMenuIndex);
-        if (paused.paused)
+        if (inGameUI.paused)
         {
-            paused.PausedButton();
+            inGameUI.PausedButton();
             Time.timeScale = 1f;
         }
     }

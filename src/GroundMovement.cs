@@ -14,18 +14,18 @@ public class GroundMovement : MonoBehaviour
     public bool enableYAxis;
 
     public Vector2 targetPosition;
-    private float xAxis;
-    private float yAxis;
-    private float xLastpos;
-    private float yLastpos;
+    private float xTarget;
+    private float yTarget;
+    private float xStartPos;
+    private float yStartPos;
 
     //components
     private Rigidbody2D rb;
 
     void Start()
     {
-        xLastpos = transform.position.x;
-        yLastpos = transform.position.y;
+        xStartPos = transform.position.x;
+        yStartPos = transform.position.y;
         rb = GetComponent<Rigidbody2D>();
     }
 
@@ -35,23 +35,23 @@ public class GroundMovement : MonoBehaviour
         {
             // Target is relative to the start position, so targetPosition is an offset, not a
             // world point.
-            xAxis = targetPosition.x + xLastpos;
+            xTarget = targetPosition.x + xStartPos;
         }
         else
         {
-            xAxis = transform.position.x;
+            xTarget = transform.position.x;
         }
 
         if (enableYAxis)
         {
-            yAxis = targetPosition.y + yLastpos;
+            yTarget = targetPosition.y + yStartPos;
         }
         else
         {
-            yAxis = transform.position.y;
+            yTarget = transform.position.y;
         }
 
         // MoveTowards never overshoots, so the body stops exactly on the target and stays there.
-        rb.MovePosition(Vector2.MoveTowards(rb.position, new Vector2(xAxis,yAxis), velocity * Time.deltaTime));
+        rb.MovePosition(Vector2.MoveTowards(rb.position, new Vector2(xTarget,yTarget), velocity * Time.deltaTime));
     }
 }

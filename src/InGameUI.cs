@@ -24,7 +24,7 @@ public class InGameUI : MonoBehaviour
     [SerializeField] GameObject powerUpParent;
 
     //Components
-    GameObject pc;
+    GameObject player;
     PlayerStats playerStats;
     private string minute;
     private string second;
@@ -41,8 +41,8 @@ public class InGameUI : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        pc = GameObject.FindWithTag("Player");
-        playerStats = pc.GetComponent<PlayerStats>();
+        player = GameObject.FindWithTag("Player");
+        playerStats = player.GetComponent<PlayerStats>();
         anim = GetComponent<Animator>();
         anim.SetBool("OnUI", false);
         gameOverUI.SetActive(false);
@@ -160,9 +160,9 @@ public class InGameUI : MonoBehaviour
 
     void Score()
     {
-        farthestRun.text = LeadingZero(Mathf.RoundToInt(pc.transform.position.x), 6) + "m";
+        farthestRun.text = LeadingZero(Mathf.RoundToInt(player.transform.position.x), 6) + "m";
         // Speed is in units per second; times 3.6 converts m/s to km/h, e.g. 10 becomes 36km/h.
-        speedText.text = "" + Mathf.Round(pc.GetComponent<PlayerControl>().speed * 3.6f) + "km/h";
+        speedText.text = "" + Mathf.Round(player.GetComponent<PlayerControl>().speed * 3.6f) + "km/h";
     }
 
     void Clock()

@@ -40,7 +40,7 @@ public class PlayerControl : MonoBehaviour
     float jumpTimeCounter;
     private bool isJumping;
     int initJump;
-    float grossSpeed;
+    float lastSpeed;
     private bool slowdown;
     private bool deactivate = true;
 
@@ -119,16 +119,16 @@ public class PlayerControl : MonoBehaviour
     {
         // Flags slowdown when speed falls below last frame's and clears it when speed rises; equal
         // speed keeps the flag.
-        if (Mathf.Abs(speed) < grossSpeed)
+        if (Mathf.Abs(speed) < lastSpeed)
         {
             slowdown = true;
-            grossSpeed = Mathf.Abs(speed);
+            lastSpeed = Mathf.Abs(speed);
         }
 
-        if (Mathf.Abs(speed) > grossSpeed)
+        if (Mathf.Abs(speed) > lastSpeed)
         {
             slowdown = false;
-            grossSpeed = Mathf.Abs(speed);
+            lastSpeed = Mathf.Abs(speed);
         }
 
 
