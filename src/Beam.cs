@@ -15,7 +15,7 @@ public class Beam : MonoBehaviour
 
     ObjectStats ob;
 
-    float emit;
+    float nextEmit;
 
     Vector2 direction;
 
@@ -27,7 +27,7 @@ public class Beam : MonoBehaviour
 
     void Update()
     {
-        Vector2 ult = new Vector2(originPoint.position.x, (originPoint.position.y + maxRange));
+        Vector2 maxPoint = new Vector2(originPoint.position.x, (originPoint.position.y + maxRange));
         // Hits the first collider of any kind, so a non-player object blocks the beam from the
         // player.
         RaycastHit2D hit = Physics2D.Raycast(originPoint.position, Vector2.up, maxRange);
@@ -38,9 +38,9 @@ public class Beam : MonoBehaviour
             line.SetPosition(1, hit.point);
 
             // Limits impact particles to one each half second.
-            if (Time.time > emit)
+            if (Time.time > nextEmit)
             {
-                emit = Time.time + 0.5f;
+                nextEmit = Time.time + 0.5f;
                 Instantiate(particle, hit.point, emitterRef.rotation);
             }
 
@@ -50,7 +50,7 @@ public class Beam : MonoBehaviour
         else
         {
             line.SetPosition(0, originPoint.position);
-            line.SetPosition(1, ult);
+            line.SetPosition(1, maxPoint);
         }
     }
 

@@ -12,12 +12,12 @@ public class EndScore : MonoBehaviour
 
         // Drops the final unit character, as in "001234m" giving 1234; parsing fails if the text
         // has no numeric part.
-        int x = int.Parse(run.text.Remove((run.text.Length - 1)));
+        int distance = int.Parse(run.text.Remove((run.text.Length - 1)));
 
-        if (PlayerPrefs.GetInt("BestRun", 0) < x)
+        if (PlayerPrefs.GetInt("BestRun", 0) < distance)
         {
             // Best time is saved only with a longer distance, so it belongs to the best run.
-            PlayerPrefs.SetInt("BestRun", x);
+            PlayerPrefs.SetInt("BestRun", distance);
             PlayerPrefs.SetString("BestTime", time.text);
         }
 

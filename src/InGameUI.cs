@@ -30,8 +30,8 @@ public class InGameUI : MonoBehaviour
     private string second;
     private float clock;
     private Animator anim;
-    private float t;
-    private float t_1;
+    private float introTimer;
+    private float gameOverTimer;
 
     [HideInInspector] public bool paused;
 
@@ -73,9 +73,9 @@ public class InGameUI : MonoBehaviour
         }
         HealthNEnergy();
 
-        // tBool stays true until the three-second intro ends, so Escape cannot pause during the
-        // intro or while the panel is hidden by the countdown.
-        if (tBool == false && Input.GetKeyDown(KeyCode.Escape) && panel.activeSelf)
+        // introRunning stays true until the three-second intro ends, so Escape cannot pause during
+        // the intro or while the panel is hidden by the countdown.
+        if (introRunning == false && Input.GetKeyDown(KeyCode.Escape) && panel.activeSelf)
         {
             PausedButton();
             FindObjectOfType<MusicPlayer>().PausedOrUnpaused();
@@ -88,29 +88,29 @@ public class InGameUI : MonoBehaviour
         {
             // The game-over screen appears only after two seconds of game over, letting the death
             // play out first.
-            t_1 += Time.deltaTime;
-            if (t_1 > 2f)
+            gameOverTimer += Time.deltaTime;
+            if (gameOverTimer > 2f)
             {
                 gameOverUI.SetActive(true);
             }
         }
     }
 
-    bool tBool = true;
+    bool introRunning = true;
     void StartPhase()
     {
-        t += Time.deltaTime;
+        introTimer += Time.deltaTime;
         if (GameManager.gameOver)
         {
             anim.SetBool("OnUI", false);
             return;
         }
-        // The HUD slides in once, three seconds after the scene starts; tBool keeps it from
+        // The HUD slides in once, three seconds after the scene starts; introRunning keeps it from
         // retriggering.
-        if (t > 3f && tBool) 
+        if (introTimer > 3f && introRunning) 
         {
             anim.SetBool("OnUI", true);
-            tBool = false;
+            introRunning = false;
         }
     }
 

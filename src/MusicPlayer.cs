@@ -18,7 +18,7 @@ public class MusicPlayer : MonoBehaviour
 
     AudioSource source;
 
-    int intClip;
+    int clipIndex;
 
     private void Awake()
     {
@@ -37,20 +37,20 @@ public class MusicPlayer : MonoBehaviour
     {
         // Random.Range with ints excludes the upper bound, so any index from 0 to sounds.Length -
         // 1 can start.
-        intClip = Random.Range(0, sounds.Length);
+        clipIndex = Random.Range(0, sounds.Length);
 
         source.volume = vol;
-        source.clip = sounds[intClip].clip;
+        source.clip = sounds[clipIndex].clip;
         source.Play();
         if (callUI)
         {
-            clipName.text = sounds[intClip].name;
-            clipName2.text = sounds[intClip].name;
+            clipName.text = sounds[clipIndex].name;
+            clipName2.text = sounds[clipIndex].name;
             anim.SetTrigger("MusicPanel");
         }
     }
 
-    private bool g_Active;
+    private bool gameOverShown;
     // Update is called once per frame
     void Update()
     {
@@ -73,50 +73,50 @@ public class MusicPlayer : MonoBehaviour
         //Check gameOver
         if (GameObject.Find("GameOverUI") != null)
         {
-            // g_Active makes the volume swap happen once when the game-over screen first shows.
-            if (GameObject.Find("GameOverUI").activeInHierarchy == true && g_Active == false)
+            // gameOverShown makes the volume swap happen once, when the game-over screen shows.
+            if (GameObject.Find("GameOverUI").activeInHierarchy == true && gameOverShown == false)
             {
                 PausedOrUnpaused();
-                g_Active = true;
+                gameOverShown = true;
             }
         }
     }
 
     public void Next()
     {
-        intClip++;
+        clipIndex++;
         // Wraps back to the first track after the last.
-        if(intClip == sounds.Length)
+        if(clipIndex == sounds.Length)
         {
-            intClip = 0;
+            clipIndex = 0;
         }
 
-        source.clip = sounds[intClip].clip;
+        source.clip = sounds[clipIndex].clip;
         source.Play();
 
         if (callUI)
         {
-            clipName.text = sounds[intClip].name;
-            clipName2.text = sounds[intClip].name;
+            clipName.text = sounds[clipIndex].name;
+            clipName2.text = sounds[clipIndex].name;
         }
     }
 
     public void Previous()
     {
-        intClip--;
+        clipIndex--;
         // Wraps to the last track when stepping back from the first.
-        if (intClip < 0)
+        if (clipIndex < 0)
         {
-            intClip = sounds.Length - 1;
+            clipIndex = sounds.Length - 1;
         }
 
-        source.clip = sounds[intClip].clip;
+        source.clip = sounds[clipIndex].clip;
         source.Play();
 
         if (callUI)
         {
-            clipName.text = sounds[intClip].name;
-            clipName2.text = sounds[intClip].name;
+            clipName.text = sounds[clipIndex].name;
+            clipName2.text = sounds[clipIndex].name;
         }
     }
 

@@ -213,8 +213,8 @@ public class PlayerControl : MonoBehaviour
     }
 
     //SpeedUp with Energy
-    float t;
-    float t1 = 1f;
+    float dashTimer;
+    float cooldown = 1f;
     void SpeedUp()
     {
         // Below 25 energy the dash is refused and logged; from 25 on it dashes.
@@ -231,27 +231,27 @@ public class PlayerControl : MonoBehaviour
                 anim.SetBool("Dash", true);
                 stats.ConsumeEnergy(25);
                 // A dash adds 20 to speed for 0.25 seconds.
-                t = 0.25f;
+                dashTimer = 0.25f;
             }
-            if (t > 0)
+            if (dashTimer > 0)
             {
-                t -= Time.deltaTime;
+                dashTimer -= Time.deltaTime;
                 rb.velocity = new Vector2(speed + 20, rb.velocity.y);
                 return;
             }
-            else if (t < 0 && anim.GetBool("Dash") == true)
+            else if (dashTimer < 0 && anim.GetBool("Dash") == true)
             {
 
                 anim.SetBool("Dash", false);
             }
 
-            if (t1 > 0)
+            if (cooldown > 0)
             {
-                t1 -= Time.deltaTime;
+                cooldown -= Time.deltaTime;
             }
-            if (t1 < 0)
+            if (cooldown < 0)
             {
-                t1 = 1;
+                cooldown = 1;
             }
         }
         else
@@ -264,28 +264,28 @@ public class PlayerControl : MonoBehaviour
                 anim.SetBool("Dash", true);
                 stats.ConsumeEnergy(25);
                 speedUpImg.enabled = true;
-                t = 0.25f;
+                dashTimer = 0.25f;
             }
-            if (t > 0)
+            if (dashTimer > 0)
             {
-                t -= Time.deltaTime;
+                dashTimer -= Time.deltaTime;
                 rb.velocity = new Vector2(speed + 20, rb.velocity.y);
             }
-            if (t < 0 && anim.GetBool("Dash") == true)
+            if (dashTimer < 0 && anim.GetBool("Dash") == true)
             {
                 anim.SetBool("Dash", false);
                 speedUpImg.fillAmount = 1;
             }
 
-            if (t1 > 0 && speedUpImg.enabled == true)
+            if (cooldown > 0 && speedUpImg.enabled == true)
             {
-                t1 -= Time.deltaTime;
-                speedUpImg.fillAmount = t1;
+                cooldown -= Time.deltaTime;
+                speedUpImg.fillAmount = cooldown;
             }
-            if (t1 < 0 && speedUpImg.enabled == true)
+            if (cooldown < 0 && speedUpImg.enabled == true)
             {
                 speedUpImg.enabled = false;
-                t1 = 1;
+                cooldown = 1;
             }
         }
     }

@@ -26,8 +26,8 @@ public class PowerUp : MonoBehaviour
 
     private InGameUI inGameUI;
 
-    private bool e;
-    private bool not; // If player doesn't have enough energy.
+    private bool hasEnergy;
+    private bool notEnoughEnergy; // If player doesn't have enough energy.
 
     void Start()
     {
@@ -83,13 +83,13 @@ public class PowerUp : MonoBehaviour
 
     IEnumerator B_DeathImmunity(PlayerStats ps)
     {
-        if (!not) // Executes when player has enough energy.
+        if (!notEnoughEnergy) // Executes when player has enough energy.
         {
             // When ConsumeEnergy reports too little energy, no buff is applied and the pickup is
             // just destroyed below.
-            ps.ConsumeEnergy(energyConsume, out e);
+            ps.ConsumeEnergy(energyConsume, out hasEnergy);
 
-            if (e) // 'e' is an out-parameter of PlayerStats that is true when player has enough energy or false if not.
+            if (hasEnergy) // PlayerStats sets hasEnergy to true when the player has enough energy, false if not.
             {
                 ps.stats.physicalImmune = true;
                 ps.stats.magicImmune = true;
@@ -118,11 +118,11 @@ public class PowerUp : MonoBehaviour
 
     IEnumerator B_MetallicShield(PlayerStats ps)
     {
-        if (!not) // Executes when player has enough energy.
+        if (!notEnoughEnergy) // Executes when player has enough energy.
         {
-            ps.ConsumeEnergy(energyConsume, out e);
+            ps.ConsumeEnergy(energyConsume, out hasEnergy);
    
-            if (e)
+            if (hasEnergy)
             {  
                 ps.stats.physicalImmune = true;
 
@@ -147,11 +147,11 @@ public class PowerUp : MonoBehaviour
 
     IEnumerator B_EnergyShield(PlayerStats ps)
     {
-        if (!not) // Executes when player has enough energy.
+        if (!notEnoughEnergy) // Executes when player has enough energy.
         {
-            ps.ConsumeEnergy(energyConsume, out e);
+            ps.ConsumeEnergy(energyConsume, out hasEnergy);
 
-            if (e)
+            if (hasEnergy)
             {
                 ps.stats.magicImmune = true;
 

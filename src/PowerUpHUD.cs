@@ -14,14 +14,14 @@ public class PowerUpHUD : MonoBehaviour
     public float duration;
     public int count;
     
-    private float f_duration;
+    private float fullDuration;
 
     void Start()
     {
         img = GetComponent<Image>();
         // Start captures the full duration for the fill ratio, so CollectData must run before the
         // first frame.
-        f_duration = duration;
+        fullDuration = duration;
         counter.enabled = true;
     }
 
@@ -34,7 +34,7 @@ public class PowerUpHUD : MonoBehaviour
         duration -= Time.deltaTime;
 
         // For example, a duration of 10 with 4 s passed gives a fill of 0.6.
-        timer.fillAmount = duration / f_duration;
+        timer.fillAmount = duration / fullDuration;
     }
 
     #region methods

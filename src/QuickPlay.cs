@@ -11,8 +11,8 @@ public class QuickPlay : MonoBehaviour
 
     private GameObject player;
     private GroundMovement g;
-    private float mti;
-    private float ml;
+    private float secondsToIncrement;
+    private float secondsLimit;
     private float t;
     void Start()
     {
@@ -43,12 +43,12 @@ public class QuickPlay : MonoBehaviour
     private void SpeedIncrement()
     {
         clock = Time.timeSinceLevelLoad - 3f; // - 3 because of startphase;
-        mti = minuteToIncrement * 60f; // Converting input (in minutes) to seconds
-        ml = minuteLimit * 60f; // Converting input (in minutes) to seconds
+        secondsToIncrement = minuteToIncrement * 60f; // Converting input (in minutes) to seconds
+        secondsLimit = minuteLimit * 60f; // Converting input (in minutes) to seconds
 
         // Each increment raises minuteToIncrement by one. With 1 and a limit of 60, speed rises
         // once at 60 s, 120 s and so on, stopping before 3600 s.
-        if (clock >= mti && clock < ml) // Checks if timer reached desired time to increment, checks if it reached the limit time (quickplay is set to 60 mins)
+        if (clock >= secondsToIncrement && clock < secondsLimit) // Checks if timer reached desired time to increment, checks if it reached the limit time (quickplay is set to 60 mins)
         {
             player.GetComponent<PlayerStats>().velocity += speedIncrement; // Increases player speed
             minuteToIncrement++;
