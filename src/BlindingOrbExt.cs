@@ -13,9 +13,7 @@ public class BlindingOrbExt : MonoBehaviour
 
     void OnTriggerEnter2D(Collider2D col)
     {
-        string tag = "Player";
-
-        if (col.gameObject.tag == tag)
+        if (col.gameObject.tag == "Player")
         {
             // The effect is parented to the player so it moves with them.
             Instantiate(particleEmit, col.gameObject.transform);

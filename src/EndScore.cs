@@ -12,7 +12,7 @@ public class EndScore : MonoBehaviour
 
         // Drops the final unit character, as in "001234m" giving 1234; parsing fails if the text
         // has no numeric part.
-        int distance = int.Parse(run.text.Remove((run.text.Length - 1)));
+        int distance = int.Parse(run.text.Remove(run.text.Length - 1));
 
         if (PlayerPrefs.GetInt("BestRun", 0) < distance)
         {

@@ -292,8 +292,7 @@ public class PlayerControl : MonoBehaviour
 
     bool IsGround()
     {
-        bool ground = Physics2D.OverlapCircle(groundPoint.position, groundRadius, groundLayer);
-        return ground;
+        return Physics2D.OverlapCircle(groundPoint.position, groundRadius, groundLayer);
     }
 
     void SideHit()

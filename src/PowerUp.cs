@@ -42,10 +42,9 @@ public class PowerUp : MonoBehaviour
 
     void OnTriggerEnter2D(Collider2D col)
     {
-        string playerTag = "Player";
         PlayerStats ps = col.gameObject.GetComponent<PlayerStats>();
 
-        if (col.gameObject.tag == playerTag)
+        if (col.gameObject.tag == "Player")
         {
             GiveBuff(whatPowerUp, ps);
             Instantiate(particle, transform.position, transform.rotation);
@@ -94,7 +93,7 @@ public class PowerUp : MonoBehaviour
                 ps.stats.physicalImmune = true;
                 ps.stats.magicImmune = true;
 
-                Instantiate(prefab, ps.gameObject.transform);
+                Instantiate(prefab, ps.transform);
 
                 if (callUI)
                 {
@@ -155,7 +154,7 @@ public class PowerUp : MonoBehaviour
             {
                 ps.stats.magicImmune = true;
 
-                Instantiate(prefab, ps.gameObject.transform);
+                Instantiate(prefab, ps.transform);
 
                 if (callUI)
                 {

@@ -58,7 +58,7 @@ public class PowerUpHUD : MonoBehaviour
     public void DestroyThis(float delay = 0f)
     {
         // This removes the grandparent, so this HUD must sit two levels below its root object.
-        Destroy(transform.parent.transform.parent.gameObject, delay);
+        Destroy(transform.parent.parent.gameObject, delay);
     }
     #endregion
 }

@@ -61,7 +61,7 @@ public class QuickPlay : MonoBehaviour
         // each frame the player stays below.
         if (player.transform.position.y < -8f)
         {
-            GameManager.KillPlayer(player.gameObject);
+            GameManager.KillPlayer(player);
             player.GetComponent<PlayerControl>().HurtPlayer();
         }
     }
