@@ -13,7 +13,7 @@ public class Activator : MonoBehaviour
 {
     public ActivationControl activationControl;
 
-    GroundMovement g;
+    GroundMovement groundMovement;
     Transform player;
     Transform destroyPoint;
 
@@ -70,13 +70,13 @@ public class Activator : MonoBehaviour
     void ActivatorInitialize()
     {
         // GroundMovement mode needs that component on the same object.
-        g = GetComponent<GroundMovement>();
-        g.enabled = false;
+        groundMovement = GetComponent<GroundMovement>();
+        groundMovement.enabled = false;
     }
 
     void M_Activator()
     {
-        g.enabled = true;
+        groundMovement.enabled = true;
     }
 
     void KinematicToDynamicInitialize()

@@ -12,28 +12,28 @@ public class PowerUpButton : MonoBehaviour
     public bool hasSpace = true; // Checks if PowerUp button is empty.
 
     private Image img;
-    private Sprite s;
+    private Sprite sprite;
     private string name;
 
     void Start()
     {
         img = GetComponent<Image>();
-        s = defaultSprite;
+        sprite = defaultSprite;
     }
 
 
     void Update()
     {
-        img.sprite = s;
+        img.sprite = sprite;
         // GetButtonDown is true only in the frame of the press, so Pressed() reports a press for
         // that single frame.
         powerUp = CnInputManager.GetButtonDown("PowerUpButton");
     }
 
-    public void GetData(string name, Sprite s)
+    public void GetData(string name, Sprite sprite)
     {
         this.name = name;
-        this.s = s;
+        this.sprite = sprite;
 
         hasSpace = false;
         notUsed = false;
@@ -44,7 +44,7 @@ public class PowerUpButton : MonoBehaviour
     /// </summary>
     public void Used()
     {
-        s = defaultSprite;
+        sprite = defaultSprite;
         hasSpace = true;
     }
 

@@ -10,7 +10,7 @@ public class QuickPlay : MonoBehaviour
     public float clock;
 
     private GameObject player;
-    private GroundMovement g;
+    private GroundMovement groundMovement;
     private float secondsToIncrement;
     private float secondsLimit;
     private float t;
